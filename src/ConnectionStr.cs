@@ -114,6 +114,9 @@ public class ConnectionStr {
         catch (Exception) {
 
         }
+        finally {
+            objConn.Close();
+        }
         return strResult;
     }
     public static string phar_scalar(string sql) {
@@ -123,12 +126,11 @@ public class ConnectionStr {
         string strResult = "";
         try {
             objConn.Open();
-            // The scalar query runs twice, once for the null check and once for the value, so any
-            // side effect in sql happens twice and the two results may differ.
-            if (objCmd.ExecuteScalar() == null) {
+            object result = objCmd.ExecuteScalar();
+            if (result == null) {
             }
             else {
-                strResult = objCmd.ExecuteScalar().ToString();
+                strResult = result.ToString();
             } 
 
             objConn.Close();
@@ -246,7 +248,7 @@ public class ConnectionStr {
     {
       if(sqllist == true)
       {  
-            
+            Console.WriteLine(sql);
       }
     }
         /// <summary>
@@ -562,19 +564,17 @@ public class ConnectionStr {
     /// </summary>
     public static string sqltest = "";
 
-    /// <summary>
-    /// The parameters argument is accepted but never attached to the command; the sql always runs
-    /// as plain text with no parameters.
-    /// </summary>
     public static MySqlDataReader HosxpReader(string sql, MySqlParameter[] parameters = null) {
         addsql(sql);
         MySqlConnection Conn = new MySqlConnection(strcon);
         MySqlCommand Cmd = new MySqlCommand(sql, Conn);
+        if (parameters != null) {
+            foreach (MySqlParameter p in parameters) {
+                Cmd.Parameters.Add(p);
+            }
+        }
         Conn.Open();
-        // The reader is opened without CloseConnection and the connection is not returned, so
-        // disposing the reader does not close the connection; it is left for the pool or collector
-        // to reclaim.
-        MySqlDataReader dr = Cmd.ExecuteReader();
+        MySqlDataReader dr = Cmd.ExecuteReader(CommandBehavior.CloseConnection);
         return dr;
     }
     public static MySqlDataReader HosxpReadernew(string sql) {
@@ -582,7 +582,7 @@ public class ConnectionStr {
         MySqlConnection Conn = new MySqlConnection(strcon);
         MySqlCommand Cmd = new MySqlCommand(sql, Conn);
         Conn.Open();
-        MySqlDataReader dr = Cmd.ExecuteReader();
+        MySqlDataReader dr = Cmd.ExecuteReader(CommandBehavior.CloseConnection);
         return dr;
     }
     public static MySqlDataReader PharReader(string sql, MySqlParameter[] parameters = null) {
