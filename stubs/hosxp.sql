@@ -37,8 +37,7 @@ CREATE TABLE patient (
 );
 
 CREATE TABLE person (
-    person_id INT PRIMARY KEY,
-    patient_hn VARCHAR(15),
+    patient_hn VARCHAR(15) PRIMARY KEY,
     pname VARCHAR(25),
     fname VARCHAR(100),
     lname VARCHAR(100),
@@ -100,7 +99,7 @@ INSERT INTO patient VALUES
     ('000001234', 'Mr.', 'Somchai', 'Jaidee', '1980-02-03', '1100100100011', '021234567', '', '0812345678', '12/3', '4', '', '10', '01', '01', 'Penicillin', '10'),
     ('00-005678', 'Mrs.', 'Suda', 'Rakthai', '1975-11-20', '3100100100022', '', '', '', '7', '2', '', '10', '01', '01', '', '10');
 
-INSERT INTO person VALUES (1, '0000-09999', 'Miss', 'Mali', 'Suksan', '2001-06-15', '5100100100033');
+INSERT INTO person VALUES ('0000-09999', 'Miss', 'Mali', 'Suksan', '2001-06-15', '5100100100033');
 
 INSERT INTO drugitems VALUES ('1000001', 'Paracetamol', '500 mg', 'tab'), ('1000002', 'Amoxicillin', '500 mg', 'cap');
 
