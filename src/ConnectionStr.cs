@@ -136,6 +136,7 @@ public class ConnectionStr {
             objConn.Close();
         }
         catch (Exception) {
+            objConn.Close();
         }
         return strResult;
     }
@@ -156,6 +157,7 @@ public class ConnectionStr {
             objConn.Close();
         }
         catch (Exception) {
+           objConn.Close();
            System.Windows.Forms.MessageBox.Show("SQL Error db_phar ");
         }
     }
@@ -173,6 +175,7 @@ public class ConnectionStr {
             objConn.Close();
         }
         catch (Exception) {
+            objConn.Close();
 
             System.Windows.Forms.MessageBox.Show("SQL Error db_phar ");
         }
@@ -182,46 +185,57 @@ public class ConnectionStr {
         MySqlCommand objCmd = new MySqlCommand(sql, objConn);
         addsql(sql);
       
-        // There is no try/catch, so a connection or SQL error propagates to the caller and the
-        // connection is not closed on that path.
-        objConn.Open();
-        int rows = objCmd.ExecuteNonQuery();
-        if (rows == -1) {
-            System.Windows.Forms.MessageBox.Show("บันทึกไม่สำเร็จ" + System.Environment.NewLine + sql);
+        // There is no catch, so a connection or SQL error propagates to the caller; the finally
+        // block still closes the connection.
+        try {
+            objConn.Open();
+            int rows = objCmd.ExecuteNonQuery();
+            if (rows == -1) {
+                System.Windows.Forms.MessageBox.Show("บันทึกไม่สำเร็จ" + System.Environment.NewLine + sql);
+            }
+            else
+                System.Windows.Forms.MessageBox.Show("บันทึกเรียบร้อย");
         }
-        else
-            System.Windows.Forms.MessageBox.Show("บันทึกเรียบร้อย");
-        objConn.Close();
+        finally {
+            objConn.Close();
+        }
       
     }
     public static void upd_phar(string sql) {
         MySqlConnection objConn = new MySqlConnection(strcon_intra);
         MySqlCommand objCmd = new MySqlCommand(sql, objConn);
         addsql(sql);
-        // No try/catch: errors propagate to the caller and the connection is left open when
-        // ExecuteNonQuery throws.
-        objConn.Open();
-        int rows = objCmd.ExecuteNonQuery();
-        // Unlike the insert helpers, anything other than exactly one affected row is reported as
-        // failure, so updates that match 0 or several rows show the message even when the
-        // statement ran.
-        if (rows != 1) {
-            System.Windows.Forms.MessageBox.Show("บันทึกไม่สำเร็จ" + System.Environment.NewLine + sql);
+        // No catch: errors propagate to the caller, and the finally block closes the connection.
+        try {
+            objConn.Open();
+            int rows = objCmd.ExecuteNonQuery();
+            // Unlike the insert helpers, anything other than exactly one affected row is reported as
+            // failure, so updates that match 0 or several rows show the message even when the
+            // statement ran.
+            if (rows != 1) {
+                System.Windows.Forms.MessageBox.Show("บันทึกไม่สำเร็จ" + System.Environment.NewLine + sql);
+            }
         }
-        objConn.Close();
+        finally {
+            objConn.Close();
+        }
     }
     public static void del_phar(string sql) {
         MySqlConnection objConn = new MySqlConnection(strcon_intra);
         MySqlCommand objCmd = new MySqlCommand(sql, objConn);
         addsql(sql);
-        objConn.Open();
-        int rows = objCmd.ExecuteNonQuery();
-        // Same rule as upd_phar: deleting 0 or more than 1 row shows the failure message. The sql
-        // is not shown here.
-        if (rows != 1) {
-            System.Windows.Forms.MessageBox.Show("บันทึกไม่สำเร็จ");
+        try {
+            objConn.Open();
+            int rows = objCmd.ExecuteNonQuery();
+            // Same rule as upd_phar: deleting 0 or more than 1 row shows the failure message. The sql
+            // is not shown here.
+            if (rows != 1) {
+                System.Windows.Forms.MessageBox.Show("บันทึกไม่สำเร็จ");
+            }
         }
-        objConn.Close();
+        finally {
+            objConn.Close();
+        }
     }
     public static DataTable execute_att(string sql) {
         OleDbDataAdapter objAdapter = null;
@@ -234,12 +248,13 @@ public class ConnectionStr {
             objAdapter = new OleDbDataAdapter(sql, objConn);
             objAdapter.Fill(dt);
             objConn.Close();
-            // On failure the connection opened above is never closed, and callers receive null
-            // instead of an empty table, so they must check for null.
+            // On failure the catch closes the connection, and callers receive null instead of an
+            // empty table, so they must check for null.
             objConn = null;
             return dt;
         }
         catch (Exception) {
+            objConn.Close();
             dt = null;
             return dt;
         }
@@ -271,6 +286,7 @@ public class ConnectionStr {
 
         }
         catch (Exception an) {
+            objConn.Close();
             MessageBox.Show("SQL Error db hosxp \n " + an.ToString());
             dt = null;
             return dt;
@@ -292,6 +308,7 @@ public class ConnectionStr {
 
         }
         catch (Exception) {
+            objConn.Close();
             MessageBox.Show("SQL Error db gotowin ");
             dt = null;
             return dt;
@@ -316,6 +333,7 @@ public class ConnectionStr {
 
         }
         catch (Exception) {
+            objConn.Close();
 
             dt = null;
             return dt;
@@ -340,6 +358,7 @@ public class ConnectionStr {
 
         }
         catch (Exception) {
+            objConn.Close();
             MessageBox.Show("SQL Error ");
             dt = null;
             return dt;
@@ -366,6 +385,7 @@ public class ConnectionStr {
         }
         catch (Exception an)
         {
+            objConn.Close();
             MessageBox.Show("SQL Error db hosxp_edit");
             Console.Write(an.ToString());
             dt = null;
@@ -393,6 +413,7 @@ public class ConnectionStr {
         }
         catch (Exception an)  
         {
+            objConn.Close();
             Console.Write(an.ToString());
             dt = null;
             return dt;
@@ -417,6 +438,7 @@ public class ConnectionStr {
         }
         catch (Exception an)
         {
+            objConn.Close();
             Console.Write(an.ToString());
             dt = null;
             return dt;
@@ -437,6 +459,7 @@ public class ConnectionStr {
 
         }
         catch (Exception) {
+            objConn.Close();
             MessageBox.Show("SQL Error ");
             dt = null;
             return dt;
@@ -457,6 +480,7 @@ public class ConnectionStr {
 
         }
         catch (Exception) {
+            objConn.Close();
             MessageBox.Show("SQL Error ");
             dt = null;
             return dt;
@@ -482,6 +506,7 @@ public class ConnectionStr {
         }
         catch (Exception an )
         {
+            objConn.Close();
             Console.Write(an.ToString());
             dt = null;
             return dt;
@@ -502,6 +527,7 @@ public class ConnectionStr {
 
         }
         catch (Exception an) {
+            objConn.Close();
             Console.Write(an.ToString());
             MessageBox.Show("SQL Error ");
             dt = null;
@@ -527,6 +553,7 @@ public class ConnectionStr {
 
         }
         catch (Exception an) {
+            oConn.Close();
             Console.Write(an.ToString());
             MessageBox.Show("SQL Error db phar \n " + an.ToString());
             dt = null;
@@ -552,6 +579,7 @@ public class ConnectionStr {
 
         }
         catch (Exception an) {
+            oConn.Close();
             Console.Write(an.ToString());
             MessageBox.Show("SQL Error xx ");
             dt = null;
@@ -694,14 +722,14 @@ public class ConnectionStr {
     }
     /// <summary>
     /// The date is formatted in th-TH culture, whose calendar is Buddhist, so the year is 543 more,
-    /// for example 2024-05-01 becomes "2567-05-01". That text is then parsed with the current
-    /// culture, so the result depends on the machine's culture setting.
+    /// for example 2024-05-01 becomes "2567-05-01". That text is parsed back in th-TH culture, so
+    /// the result is the same day at midnight whatever the machine's culture setting.
     /// </summary>
     public static DateTime Getdate(DateTime datetime) {
         CultureInfo provider = new CultureInfo("th-TH");
         Console.WriteLine(datetime.ToString("yyyy-MM-dd", provider));
 
-        return Convert.ToDateTime(datetime.ToString("yyyy-MM-dd", provider));
+        return Convert.ToDateTime(datetime.ToString("yyyy-MM-dd", provider), provider);
     }
     /// <summary>
     /// Same conversion as Getdate, but the time is fixed at 23:59:59, so the value marks the end of
@@ -711,7 +739,7 @@ public class ConnectionStr {
         CultureInfo provider = new CultureInfo("th-TH");
         Console.WriteLine(datetime.ToString("yyyy-MM-dd 23:59:59", provider));
 
-        return Convert.ToDateTime(datetime.ToString("yyyy-MM-dd 23:59:59", provider));
+        return Convert.ToDateTime(datetime.ToString("yyyy-MM-dd 23:59:59", provider), provider);
     }
     /// <summary>
     /// A row-by-row async read that copies each column's name and CLR type from the reader, with DB

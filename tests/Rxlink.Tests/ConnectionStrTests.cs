@@ -167,14 +167,17 @@ namespace Rxlink.Tests
         }
 
         [Fact]
-        public void ThaiDatesCarryTheBuddhistYear()
+        public void DatesKeepTheirDayWhateverTheMachinesCulture()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             try
             {
-                Assert.Equal(new DateTime(2567, 5, 1), ConnectionStr.Getdate(new DateTime(2024, 5, 1)));
-                Assert.Equal(new DateTime(2567, 5, 1, 23, 59, 59), ConnectionStr.Getdateend(new DateTime(2024, 5, 1)));
+                foreach (string name in new[] { "th-TH", "en-US" })
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
+                    Assert.Equal(new DateTime(2024, 5, 1), ConnectionStr.Getdate(new DateTime(2024, 5, 1, 10, 30, 0)));
+                    Assert.Equal(new DateTime(2024, 5, 1, 23, 59, 59), ConnectionStr.Getdateend(new DateTime(2024, 5, 1, 10, 30, 0)));
+                }
             }
             finally
             {
